@@ -1,0 +1,32 @@
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using System.Collections;
+
+public class MapCode : MonoBehaviour
+{
+    public Transform SwPB;
+    public Transform SwPR;
+    public GameObject Blue;
+    public GameObject Red;
+    public GameObject CE;
+    GameObject PS;
+    private void OnEnable()
+    {
+        Blue.SetActive(true);
+        Red.SetActive(true);
+        Blue.GetComponent<Transform>().position = SwPB.position;
+        Red.GetComponent<Transform>().position = SwPR.position;
+        Blue.GetComponent<CharacterMovement>().movementAllowed = false;
+        Red.GetComponent<CharacterMovement>().movementAllowed = false;
+        PS = Instantiate(CE, transform);
+        StartCoroutine(wait());
+    }
+
+    IEnumerator wait()
+    {
+        yield return new WaitForSecondsRealtime(4);
+        Destroy(PS);
+        Blue.GetComponent<CharacterMovement>().movementAllowed = true;
+        Red.GetComponent<CharacterMovement>().movementAllowed = true;
+    }
+}
