@@ -12,6 +12,8 @@ public class MapCode : MonoBehaviour
     GameObject PS;
     private void OnEnable()
     {
+        PlayerAcces.BluePlayer = Blue;
+        PlayerAcces.RedPlayer = Red;
         Blue.SetActive(true);
         Red.SetActive(true);
         Blue.GetComponent<Transform>().position = SwPB.position;

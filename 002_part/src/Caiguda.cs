@@ -7,6 +7,11 @@ public class Caiguda : MonoBehaviour
     public int n;
     public bool jajano;
 
-
-
+    void OnTriggerExit2D(Collider2D col)
+    {
+        if (col.GetComponent<MapCode>() != null && !papa.GetComponent<CharacterMovement>().inmortal)
+        {
+            Cd.Dead(n);
+        }
+    }
 }
