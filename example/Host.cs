@@ -38,18 +38,20 @@ public static class Host
     public static string Command(string line)
     {
         string[] words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
-        float seconds = 0;
+        float seconds = 0, level = 0;
         KeyCode key = KeyCode.None;
-        bool known = words.Length > 1 && float.TryParse(words[^1], NumberStyles.Float, CultureInfo.InvariantCulture, out seconds);
-        KeyCode[] keys = words.Skip(1).SkipLast(1).Select(w => Enum.TryParse(w, true, out key) ? key : KeyCode.None).ToArray();
+        bool timed = words.Length > 1 && float.TryParse(words[^1], NumberStyles.Float, CultureInfo.InvariantCulture, out seconds);
+        bool shout = line.StartsWith("shout ") && words.Length > 2 && float.TryParse(words[1], NumberStyles.Float, CultureInfo.InvariantCulture, out level);
+        KeyCode[] keys = words.Skip(shout ? 2 : 1).SkipLast(1).Select(w => Enum.TryParse(w, true, out key) ? key : KeyCode.None).ToArray();
         if (line == "click play" && Menu != null) Menu.CambiarEscena();
         else if (line == "click story" && Menu != null) Menu.ActivaStory();
         else if (line.StartsWith("press ") && Enum.TryParse(line[6..], true, out key)) Hold(new[] { key }, Engine.step);
-        else if (known && words[0] == "wait" && words.Length == 2) Engine.Run(seconds);
-        else if (known && words[0] == "hold" && keys.Length > 0 && !keys.Contains(KeyCode.None)) Hold(keys, seconds);
-        else if (known && words[0] == "shout" && words.Length == 3 && float.TryParse(words[1], NumberStyles.Float, CultureInfo.InvariantCulture, out Microphone.level))
+        else if (timed && words[0] == "wait" && words.Length == 2) Engine.Run(seconds);
+        else if (timed && words[0] == "hold" && keys.Length > 0 && !keys.Contains(KeyCode.None)) Hold(keys, seconds);
+        else if (timed && shout && !keys.Contains(KeyCode.None))
         {
-            Engine.Run(seconds);
+            Microphone.level = level;
+            Hold(keys, seconds);
             Microphone.level = 0;
         }
         else return "unknown command: " + line;
