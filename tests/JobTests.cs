@@ -141,6 +141,7 @@ public class JobTests
         Assert.False(Host.Deth.deathScreen.activeSelf);
         Assert.Equal(1, Time.timeScale);
         Assert.Equal(3, Hearts(Host.Deth.heartsBlue));
+        Host.Command("wait 4.1");
         BlueFalls();
         BlueFalls();
         BlueFalls();
@@ -157,9 +158,13 @@ public class JobTests
         Host.Command("press Escape");
         Assert.Equal(0, Time.timeScale);
         Assert.Equal(0.75f, pause.color.a);
+        Host.Command("hold D 1");
         Host.Command("press Escape");
         Assert.Equal(1, Time.timeScale);
         Assert.Equal(0, pause.color.a);
+        // A key held through the pause pushes no one once the game runs again.
+        Host.Command("wait 0.1");
+        Assert.True(Body(Host.Blue).velocity.x < 1);
     }
 
     [Fact]

@@ -23,7 +23,10 @@ public class CharacterMovement : MonoBehaviour
         if (pulsada(down)) dir.y -= 1;
         if (pulsada(right)) dir.x += 1;
         if (pulsada(left)) dir.x -= 1;
-        GetComponent<Rigidbody2D>().AddForce(dir * movForce);
+        Rigidbody2D rb = GetComponent<Rigidbody2D>();
+        //Pulsar empuja una vez; mantener empuja segun el tiempo, no segun los frames
+        if (clickToWin) rb.AddForce(dir * movForce);
+        else rb.AddForce(dir * movForce * Time.deltaTime, ForceMode2D.Impulse);
     }
 
     bool pulsada(KeyCode k)
