@@ -106,7 +106,10 @@ public class ModManager : MonoBehaviour
             contLemons();
         }
 
-        contSpin();
+        if (activeFunc[3])
+        {
+            contSpin();
+        }
     }
 
     void changeMod()
