@@ -24,9 +24,9 @@ public class DeathScreen : MonoBehaviour
         }
     }
 
-    public void SetScreen(int ww)
+    public void SetScreen(int whoWon)
     {
-        if (ww == 0)
+        if (whoWon == 0)
         {
             winner.text = "BLUE";
             winner.color = Color.blue;

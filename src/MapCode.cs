@@ -9,7 +9,7 @@ public class MapCode : MonoBehaviour
     public GameObject Blue;
     public GameObject Red;
     public GameObject CE;
-    GameObject PS;
+    GameObject countdown;
     private void OnEnable()
     {
         PlayerAcces.BluePlayer = Blue;
@@ -20,14 +20,14 @@ public class MapCode : MonoBehaviour
         Red.GetComponent<Transform>().position = SwPR.position;
         Blue.GetComponent<CharacterMovement>().movementAllowed = false;
         Red.GetComponent<CharacterMovement>().movementAllowed = false;
-        PS = Instantiate(CE, transform);
+        countdown = Instantiate(CE, transform);
         StartCoroutine(wait());
     }
 
     IEnumerator wait()
     {
         yield return new WaitForSecondsRealtime(4);
-        Destroy(PS);
+        Destroy(countdown);
         Blue.GetComponent<CharacterMovement>().movementAllowed = true;
         Red.GetComponent<CharacterMovement>().movementAllowed = true;
     }

@@ -32,7 +32,7 @@ public class ModManager : MonoBehaviour
     public GameObject ballPrefab;
     public GameObject text;
 
-    Animacion a;
+    Animacion animacion;
     public bool canPause;
     public GameObject pauseScreen;
     public AudioSource audS;
@@ -59,7 +59,7 @@ public class ModManager : MonoBehaviour
         mv2 = p2.GetComponent<CharacterMovement>();
 
         microphoneInput = Microphone.Start(null, true, 1, 44100);
-        a = text.GetComponent<Animacion>();
+        animacion = text.GetComponent<Animacion>();
     }
 
     // Update is called once per frame
@@ -118,7 +118,7 @@ public class ModManager : MonoBehaviour
         audS.Play();
         int i = Random.Range(0, myFunctionList.Count);
         myFunctionList[i]();
-        a.acttext(i);
+        animacion.acttext(i);
     }
 
     public void revertAll(float timeToReset)
@@ -312,15 +312,15 @@ public class ModManager : MonoBehaviour
 
         int pos = Microphone.GetPosition(null) > 0 ? Microphone.GetPosition(null) - 1 : 0;
 
-        float thi = samples[pos];
+        float level = samples[pos];
 
-        if (thi < 0.03f)
+        if (level < 0.03f)
         {
-            thi = 0;
+            level = 0;
         }
 
-        mv1.movForce = thi * 100 * 2;
-        mv2.movForce = thi * 100 * 2;
+        mv1.movForce = level * 100 * 2;
+        mv2.movForce = level * 100 * 2;
     }
 
 
@@ -333,9 +333,9 @@ public class ModManager : MonoBehaviour
             GameObject newObj = Instantiate(lemonPrefab, transform.position, transform.rotation);
             Rigidbody2D rb = newObj.GetComponent<Rigidbody2D>();
             Vector2 v = new Vector2(0, 0);
-            float aplha = Random.Range(0f, 6.28f);
-            v[0] += Mathf.Cos(aplha) * 30;
-            v[1] += Mathf.Sin(aplha) * 15;
+            float alpha = Random.Range(0f, 6.28f);
+            v[0] += Mathf.Cos(alpha) * 30;
+            v[1] += Mathf.Sin(alpha) * 15;
             newObj.GetComponent<Transform>().position = new Vector3(v[0], v[1], 0);
             newObj.GetComponent<Rigidbody2D>().AddTorque(1);
             Vector2 dir;
