@@ -41,8 +41,8 @@ public class CharacterDeth : MonoBehaviour
         {
             // Ha mort el blau
             lifesBlue--;
-            GameObject bC = Instantiate(redConfetti, new Vector3(-9,0, 0), Quaternion.Euler(new Vector3(-43.79f, 90, -90)));
-            GameObject bS = Instantiate(redConfetti, new Vector3(9,0, 0), Quaternion.Euler(new Vector3(-127, 90, -90)));
+            Instantiate(redConfetti, new Vector3(-9,0, 0), Quaternion.Euler(new Vector3(-43.79f, 90, -90)));
+            Instantiate(redConfetti, new Vector3(9,0, 0), Quaternion.Euler(new Vector3(-127, 90, -90)));
             auS.Play();
             logicHearts();
             if (lifesBlue == 0)
@@ -59,8 +59,8 @@ public class CharacterDeth : MonoBehaviour
         {
             //Ha mort el vermell
             lifesRed--;
-            GameObject bC = Instantiate(blueConfetti, new Vector3(-9, 0, 0), Quaternion.Euler(new Vector3(-43.79f, 90, -90)));
-            GameObject bS = Instantiate(blueConfetti, new Vector3(9, 0, 0), Quaternion.Euler(new Vector3(-127, 90, -90)));
+            Instantiate(blueConfetti, new Vector3(-9, 0, 0), Quaternion.Euler(new Vector3(-43.79f, 90, -90)));
+            Instantiate(blueConfetti, new Vector3(9, 0, 0), Quaternion.Euler(new Vector3(-127, 90, -90)));
             auS.Play();
             logicHearts();
             if(lifesRed == 0)

@@ -268,9 +268,7 @@ public class ModManager : MonoBehaviour
     void Football()
     {
         GameObject newObj = Instantiate(ballPrefab, transform.position, transform.rotation);
-        Rigidbody2D rb = newObj.GetComponent<Rigidbody2D>();
-        Vector2 v = new Vector2(0,0);
-        newObj.GetComponent<Transform>().position = new Vector3(v[0], v[1], 0);
+        newObj.GetComponent<Transform>().position = new Vector3(0, 0, 0);
         Destroy(newObj, 5);
     }
 

@@ -16,6 +16,6 @@ public class flotadorBounce : MonoBehaviour
     {
         Rigidbody2D r = col.gameObject.GetComponent<Rigidbody2D>();
         Vector2 dir = GetComponent<Transform>().position - col.gameObject.transform.position;
-        r.AddForce((Vector2)new Vector2(-dir.x, -dir.y)*7.5f, ForceMode2D.Impulse);
+        r.AddForce(new Vector2(-dir.x, -dir.y)*7.5f, ForceMode2D.Impulse);
     }
 }
