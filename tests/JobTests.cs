@@ -1,4 +1,4 @@
-// One short test a job of ../shared/DESIGN.md section 2, each started through the example's own scenes.
+// One short test for each thing the game does, each started through the example's own scenes.
 using System.Linq;
 using TMPro;
 using UnityEngine;
